@@ -106,6 +106,10 @@ public class Cube : MonoBehaviour
     {
         if (PhysicsDid == true)
         {
+            for (float skipped = Mathf.Round(outerbound * 10 + 1) / 10; skipped < PhysicPos; skipped = Mathf.Round(skipped * 10 + 1) / 10)
+            {
+                memory[skipped] = new MemNode(Vector3.Lerp(memory[outerbound].position, transform.position, Mathf.InverseLerp(outerbound, PhysicPos, skipped)), transform.rotation, true);     //Fill the times this frame skipped
+            }
             outerbound = PhysicPos;
             memory[outerbound] = new MemNode(transform.position, transform.rotation, true);
             PhysicsDid = false;

@@ -96,8 +96,9 @@ namespace UnityEngine
                 float length = move.magnitude;
                 if (length == 0) continue;
                 Transform t = body.transform;
+                Vector3 direction = move * (1 / length);
                 float? stop = Colliders(~0).Where(c => c.gameObject != body.gameObject)
-                    .Min(c => c.Entry(t.position, move * (1 / length), length, t.localScale * 0.5f));
+                    .Min(c => c.Entry(t.position, direction, length, t.localScale * 0.5f));
                 if (stop != null) body.velocity = Vector3.zero;
                 t.position = t.position + move * ((stop ?? length) / length);
             }

@@ -17,16 +17,16 @@ public class TText : MonoBehaviour
 
     void Update()
     {
-        int t1 = Mathf.RoundToInt(player.transform.position.x);     //Get Player position, round it to whole number
-        float t2 = Mathf.Round(player.transform.position.x * 10f) / 10f;        //Get player position, Round to 1 decimal
+        int wholeTime = Mathf.RoundToInt(player.transform.position.x);     //Get Player position, round it to whole number
+        float roundedTime = Mathf.Round(player.transform.position.x * 10f) / 10f;        //Get player position, Round to 1 decimal
 
-        if (t2.ToString().Length - t1.ToString().Length == 0)       //If the player has no decimal places, show it as "t = [Whole number].0"
+        if (roundedTime.ToString().Length - wholeTime.ToString().Length == 0)       //If the player has no decimal places, show it as "t = [Whole number].0"
         {
-            text.text = "T = " + t1.ToString() + ".0";
+            text.text = "T = " + wholeTime.ToString() + ".0";
         }
         else
         {
-            text.text = "T = " + t2.ToString();     //Otherwise, if there are decimal places, show it normally 
+            text.text = "T = " + roundedTime.ToString();     //Otherwise, if there are decimal places, show it normally 
         }
 
     }

@@ -40,18 +40,18 @@ public class Cube : MonoBehaviour
 
         rb = GetComponent<Rigidbody>();
 
-        float f = rangeMIN;
+        float time = rangeMIN;
         bool done = false;
         memory = new Dictionary<float, MemNode>();
         while (!done)
         {
-            memory.Add(f, new MemNode(transform.position, transform.rotation, false));
-            if (f >= rangeMAX)
+            memory.Add(time, new MemNode(transform.position, transform.rotation, false));
+            if (time >= rangeMAX)
             {
                 done = true;
             }
-            f += GameManager.distance;
-            f = Mathf.Round(f * 10) / 10;
+            time += GameManager.distance;
+            time = Mathf.Round(time * 10) / 10;
         }
     }
 
@@ -69,7 +69,7 @@ public class Cube : MonoBehaviour
 
     void Update()
     {
-        bool RunCode = false;
+        bool JustDropped = false;
         if (IsCubeHeld == true && Input.GetKeyDown(KeyCode.E))
         {
 
@@ -78,11 +78,11 @@ public class Cube : MonoBehaviour
 
             outerbound = (Mathf.Round(player.transform.position.x * 10f) / 10f);
             memory[outerbound] = new MemNode(transform.position, transform.rotation, true);     //Register Cube's current position
-            RunCode = true;
+            JustDropped = true;
         }
         if (IC.IsActivated == true)
         {
-            if (RunCode == false)
+            if (JustDropped == false)
             {
 
                 if (Input.GetKeyDown(KeyCode.E))

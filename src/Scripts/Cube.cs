@@ -38,8 +38,6 @@ public class Cube : MonoBehaviour
         RB = GetComponent<Rigidbody>();
         ML = cam.GetComponent<MouseLook>();
 
-        rb = GetComponent<Rigidbody>();
-
         float time = rangeMIN;
         bool done = false;
         memory = new Dictionary<float, MemNode>();
@@ -96,7 +94,6 @@ public class Cube : MonoBehaviour
             }
         }
     }
-    Rigidbody rb;
     [SerializeField] GameObject fakeplayer;
     [SerializeField] private float gravity;
 
@@ -117,7 +114,7 @@ public class Cube : MonoBehaviour
 
         if (IsCubeHeld)
         {
-            transform.localPosition = Vector3.MoveTowards(transform.localPosition, (CubeTracker).transform.localPosition, trackingSpeed * Time.deltaTime);
+            transform.localPosition = Vector3.MoveTowards(transform.localPosition, CubeTracker.localPosition, trackingSpeed * Time.deltaTime);
 
             float NewRounded = Mathf.Round(player.transform.position.x * 10f) / 10f;    //Global newly player's position
             memory[NewRounded] = new MemNode(transform.position, transform.rotation, true, player.transform.position);
@@ -169,7 +166,7 @@ public class Cube : MonoBehaviour
             {
                 PhysicPos = Mathf.Round(player.transform.position.x * 10f) / 10f;
                 float Fall = PhysicPos - outerbound;
-                rb.velocity = new Vector3(0, gravity * Fall, 0);
+                RB.velocity = new Vector3(0, gravity * Fall, 0);
                 PhysicsDid = true;
 
             }
